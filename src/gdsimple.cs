@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class gdsimple : MonoBehaviour {
+	
+	public void OnControlShown ()
+	{
+		RefreshD();
+	}
+	
+	/// <summary>
+	/// This label reads the balance with ggmdbz, the same getter the challenges use when they pay
+	/// out cash.
+	/// </summary>
+	public void RefreshD () {
+		int gd = CritV.ggmdbz();
+		GetComponent<dfLabel>().Text = gd.ToString();
+	}
+}
