@@ -177,7 +177,7 @@ public class GPaymnetManagerExample : MonoBehaviour {
 				AMan.is_cheatter = true;
 				AMan.resetD();
 			}
-		} else if(AMan.isADisabled()) {
+		} else if(!AMan.isADisabled()) {
 			AMan.setD();
 		}
 	}

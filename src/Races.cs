@@ -184,7 +184,7 @@ public class Races : MonoBehaviour {
 
 	/// <summary>
 	/// Shows minutes:seconds.tenths. Tenths are rounded, and a value that rounds to 10 shows as 0
-	/// rather than carrying into seconds, so 12.96 s shows "0:12.0". Minutes stop at 59 because
+	/// and carries into the seconds, so 12.96 s shows "0:13.0". Minutes stop at 59 because
 	/// hours are dropped.
 	/// </summary>
 	public static string formatTimeForTimer (float _t) {
@@ -192,6 +192,7 @@ public class Races : MonoBehaviour {
 		int decis = (int)Mathf.Round(span.Milliseconds/100f);
 		if (decis == 10) {
 			decis = 0;
+			span += TimeSpan.FromSeconds(1);
 		}
 		return  string.Format("{0}:{1:D2}", span.Minutes, span.Seconds) + "." + decis;
 	}

@@ -115,8 +115,7 @@ public class TricksList : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Gold only, and only when every trick is done. The cash is paid whether or not the list was
-	/// finished.
+	/// Gold only, and only when every trick is done. The cash is paid only with the gold.
 	/// </summary>
 	public Vector2 GetAndCheckForTrophy() {
 		int medalWon = 0;
@@ -124,8 +123,8 @@ public class TricksList : MonoBehaviour {
 		
 		if (tricks.Count == 0) {
 			medalWon = 3;
+			cashWon = tricksConfigs[LevelsManager.gameNb].cash;
 		}
-		cashWon = tricksConfigs[LevelsManager.gameNb].cash;
 		
 		int medalAlreadyWon = LevelsManager.getMedal(
 			LevelsManager.getLevelValueByLoadedLevel(),

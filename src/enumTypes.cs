@@ -227,3 +227,25 @@ public static class LevelsManager
         }
     }
 }
+
+public enum TRICK
+{
+    NOHAND,
+    SUPERMAN,
+    NOTHING,
+    BIGBROTHER,
+    FLIP,
+    MANUAL
+};
+
+public enum WheelType
+{
+    FORWARD,
+    BACK
+};
+
+public enum SuspensionType
+{
+    FORWARD,
+    BACK
+};
