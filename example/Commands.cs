@@ -66,8 +66,10 @@ namespace Example
                     return string.Empty;
                 case "frames": return Frames(int.Parse(args[0]), args.Skip(1).ToArray());
                 case "click":
-                    Host.Click(string.Join(" ", args));
-                    Host.Frame();
+                    string text = string.Join(" ", args);
+                    if (!GUI.lastButtons.Contains(text)) return "no button " + text;
+                    Host.Click(text);
+                    Host.Frames(2);
                     return string.Empty;
                 case "tab": LevelsManager.setGameType(int.Parse(args[0])); return "game type " + LevelsManager.gameType;
                 case "level": LevelsManager.setLevelNumber(int.Parse(args[0])); return "level " + LevelsManager.getLevelName(LevelsManager.getLevelNb()).Replace("\n", " ");
@@ -276,6 +278,7 @@ namespace Example
             }
             s["camera"] = ((AngarCamera.CAMERA_MODE)gc.angarCamera.getMode()).ToString();
             s["camera at"] = gc.angarCamera.transform.position.ToString();
+            s["tree"] = Scenes.Part<Tree>("tree").GetComponent<AudioSource>().isPlaying ? "rustling" : "still";
             s["follower at"] = Scenes.Part<BikeFollowObject>("follower").transform.position.ToString();
             V2DInputController rider = gc.getBikeIC();
             if (rider == null) return;

@@ -11,6 +11,11 @@ public class TricksManager : MonoBehaviour {
 	/// </summary>
 	public float minManualTime = 0.5f;
 
+	/// <summary>
+	/// Degrees of turn that count as a full turn: angles read back from a rotation are not exact.
+	/// </summary>
+	public float fullTurn = 359.0f;
+
 	private float turn;
 	private float lastAngle;
 	private bool hasLastAngle = false;
@@ -34,7 +39,7 @@ public class TricksManager : MonoBehaviour {
 			turn = 0;
 		} else if (hasLastAngle) {
 			turn += Mathf.DeltaAngle(lastAngle, angle);
-			if (turn >= 360.0f) {
+			if (turn >= fullTurn) {
 				turn -= 360.0f;
 				GetComponent<Freestyle>().handleBackFlip();
 				GetComponent<TricksList>().popTrick(TRICK.FLIP);

@@ -73,7 +73,7 @@ public class pilotAnimation : MonoBehaviour {
 			freestyle.updateTrick(getTrick(figure));
 		}
 
-		if(_state != state){
+		if(_state != state || !anim.IsPlaying(_state.ToString())){
 			state = _state;
 			anim.Play(state.ToString());
 		}
