@@ -159,19 +159,25 @@ namespace Example
             else if (wheel.isColliding) wheel.gameObject.SendMessage("OnCollisionExit", new Collision(ground));
         }
 
-        /// <summary>Both wheels land and the back suspension goes to full travel for a moment.</summary>
+        /// <summary>
+        /// Both wheels land and both suspensions go to full travel for a moment; tells where the fork
+        /// stood then (the state is read after the suspensions are back at rest).
+        /// </summary>
         string HardLanding(V2DInputController rider)
         {
             Collider ground = Scenes.Part<Collider>("ground");
             Contact(rider.backWheel, ground, true);
             Contact(rider.frontWheel, ground, true);
-            Transform suspension = rider.backWheel.suspension.transform;
-            Vector3 rest = suspension.localPosition;
-            suspension.localPosition = rest + new Vector3(0, rider.backWheel.suspension.suspensionJoint.linearLimit.limit, 0);
+            Transform[] suspensions = { rider.backWheel.suspension.transform, rider.frontWheel.suspension.transform };
+            Vector3[] rest = { suspensions[0].localPosition, suspensions[1].localPosition };
+            suspensions[0].localPosition = rest[0] + new Vector3(0, rider.backWheel.suspension.suspensionJoint.linearLimit.limit, 0);
+            suspensions[1].localPosition = rest[1] + new Vector3(0, rider.frontWheel.suspension.suspensionJoint.linearLimit.limit, 0);
             Host.Frames(2);
-            suspension.localPosition = rest;
+            string fork = "fork at full travel: " + rider.GetComponent<BikeControl>().Fork.localPosition;
+            suspensions[0].localPosition = rest[0];
+            suspensions[1].localPosition = rest[1];
             Host.Frame();
-            return string.Empty;
+            return fork;
         }
 
         string Turn(V2DInputController rider, float degrees, int frames)
@@ -217,8 +223,8 @@ namespace Example
             if (LevelsManager.isLevUnlocked(level)) return "already unlocked";
             if (!LevelsManager.tryToUnlockLevel(LevelsManager.getLevelPrice(level))) return "not enough coins";
             LevelsManager.unlockLev(level);
-            gd balance = Scenes.Part<gd>("balance");
-            if (balance != null) balance.RefreshD();
+            dfLabel balance = Scenes.Part<dfLabel>("balance");
+            if (balance != null) balance.GetComponent<gd>().RefreshD();
             return "unlocked " + LevelsManager.getLevelName(level).Replace("\n", " ");
         }
 
