@@ -23,11 +23,6 @@ public class dfControl : MonoBehaviour
         IsVisible = false;
     }
 
-    public void Enable()
-    {
-        IsEnabled = true;
-    }
-
     public void Disable()
     {
         IsEnabled = false;

@@ -39,7 +39,6 @@ public struct SoftJointLimit
 public class ConfigurableJoint : Component
 {
     public SoftJointLimit linearLimit;
-    public Rigidbody connectedBody;
 }
 
 public class Camera : Behaviour
@@ -165,7 +164,6 @@ public class Animation : Behaviour
         return true;
     }
 
-    public void CrossFade(string name) => Play(name);
 
     public void Stop()
     {

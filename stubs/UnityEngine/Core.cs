@@ -151,13 +151,6 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
-
-    public void StopAllCoroutines()
-    {
-        foreach (Coroutine r in Host.routines)
-            if (ReferenceEquals(r.owner, this))
-                r.done = true;
-    }
 }
 
 public sealed class Coroutine
@@ -214,8 +207,6 @@ public sealed class Transform : Component
     }
 
     public Transform root => parentRef is null ? this : parentRef.root;
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
     public Transform FindChild(string name) => children.Find(c => c.name == name);
     public void LookAt(Transform target) => LookAt(target.position);
 

@@ -41,9 +41,7 @@ public struct Vector3
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
     public override int GetHashCode() => HashCode.Combine(x, y, z);
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public override string ToString() => "(" + F(x) + ", " + F(y) + ", " + F(z) + ")";
     private static string F(float v) => v.ToString("F1", CultureInfo.InvariantCulture);
 }
@@ -107,12 +105,6 @@ public struct Quaternion
 
     public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
-        return d > 0.999999f ? 0f : (float)(Math.Acos(d) * 360.0 / Math.PI);
-    }
-
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
         a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
@@ -156,7 +148,6 @@ public static class Mathf
     public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     public static float Round(float f) => (float)Math.Round(f);
     public static float Floor(float f) => (float)Math.Floor(f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 
     public static float DeltaAngle(float current, float target)
@@ -165,5 +156,4 @@ public static class Mathf
         return d > 180f ? d - 360f : d;
     }
 
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
 }

@@ -22,7 +22,6 @@ public static class PlayerPrefs
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out int v) ? v : defaultValue;
     public static void SetInt(string key, int value) => ints[key] = value;
-    public static bool HasKey(string key) => ints.ContainsKey(key);
     public static void DeleteAll() => ints.Clear();
     public static void Save() { }
 }
@@ -61,7 +60,6 @@ public static class Input
 {
     private static readonly HashSet<KeyCode> keys = new();
     public static Touch[] touches { get; set; } = new Touch[0];
-    public static int touchCount => touches == null ? 0 : touches.Length;
     public static bool GetKey(KeyCode key) => keys.Contains(key);
 
     public static void SetKey(KeyCode key, bool down)
