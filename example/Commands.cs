@@ -82,7 +82,9 @@ namespace Example
                     return string.Empty;
                 case "play": return Play(int.Parse(args[0]));
             }
-            if (rider == null) return Scenes.Part<Transform>("chooser") != null || gc == null ? "not in a level: " + command : "no rider";
+            string[] levelCommands = { "ground", "hardlanding", "enter", "speed", "turn", "pause", "resume", "camera", "objectives" };
+            if (!levelCommands.Contains(command)) return "unknown command " + command + " (help lists them)";
+            if (rider == null) return gc == null ? "not in a level: " + command : "no rider";
             switch (command)
             {
                 case "ground": return Ground(rider, args);
@@ -109,9 +111,8 @@ namespace Example
                     else if (args[0] == "previous") gc.angarCamera.setPreviousMode();
                     else return "camera next or camera previous";
                     return string.Empty;
-                case "objectives": return string.Join("\n", gc.GetObjectives());
+                default: return string.Join("\n", gc.GetObjectives());
             }
-            return "unknown command " + command + " (help lists them)";
         }
 
         static float Number(string text)
