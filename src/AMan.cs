@@ -25,9 +25,15 @@ public class AMan : MonoBehaviour
             SA_Singleton<AndroidAdMobController>.instance.LoadInterstitialAd();
         }
         // These listeners are added on every Start, whether or not the controller was already
-        // initialised.
+        // initialised, and removed in OnDestroy, so a reloaded scene leaves none behind.
         SA_Singleton<AndroidAdMobController>.instance.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
         SA_Singleton<AndroidAdMobController>.instance.addEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
+    }
+
+    public void OnDestroy()
+    {
+        SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
+        SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
     }
     
     private void OnInterstisialsLoaded()
@@ -77,14 +83,15 @@ public class AMan : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds the weight and shows an ad once the total reaches 1. The surplus carries over, so 0.4 +
-    /// 0.7 = 1.1 shows one ad and leaves 0.1.
+    /// Adds the weight and shows an ad once the total reaches 1, or on the sixth push since the last
+    /// ad. The surplus carries over, so 0.4 + 0.7 = 1.1 shows one ad and leaves 0.1.
     /// </summary>
     public static void push( float _weight )
     {
         if (!isADisabled())
         {
             weightCounter += _weight;
+            iter++;
             if(weightCounter >= 1 || iter >= 6 || is_a_cheatter())
             {
                 //= Push Ad
@@ -103,8 +110,9 @@ public class AMan : MonoBehaviour
                 else counter++;
                 
                 iter = 0;
-                // Subtracting 1 instead of zeroing keeps the surplus toward the next ad.
-                weightCounter--;
+                // Subtracting 1 instead of zeroing keeps the surplus toward the next ad; an ad shown
+                // before the total reached 1 leaves 0.
+                weightCounter = Mathf.Max(0f, weightCounter - 1f);
             }
         }
     }

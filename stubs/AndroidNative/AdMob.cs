@@ -48,6 +48,11 @@ namespace SA.Android.Ad
             events.Add(name, handler);
         }
 
+        public void removeEventListener(string name, Action handler)
+        {
+            events.Remove(name, handler);
+        }
+
         private void Update()
         {
             events.Pump();

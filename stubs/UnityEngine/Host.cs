@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project. Host is the host program's
 // part that the Unity player would do: scenes (register, load), frames (Start, FixedUpdate, Update,
-// coroutines, animation/audio clocks, LateUpdate, OnGUI, destroys), prefabs and GUI clicks; it also
-// holds the engine's message calls (by reflection) and Instantiate's copying.
+// coroutines, animation/audio clocks, LateUpdate, OnGUI, destroys with OnDestroy), prefabs and GUI
+// clicks; it also holds the engine's message calls (by reflection) and Instantiate's copying.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,8 +94,9 @@ public static class Host
     // For tests: destroys everything and clears all state; registered scenes are kept.
     public static void Reset()
     {
-        foreach (GameObject g in objects.ToArray())
-            Kill(g);
+        // Until none is left: an OnDestroy may make an object (a service's singleton) again.
+        while (objects.Count > 0)
+            Kill(objects[0]);
         routines.Clear();
         doomed.Clear();
         pendingLoad = null;
@@ -210,7 +211,10 @@ public static class Host
             return;
         o.destroyed = true;
         if (o is Component c)
+        {
             c.gameObject.components.Remove(c);
+            Farewell(c);
+        }
         if (!(o is GameObject g))
             return;
         foreach (Transform child in g.transform.children.ToArray())
@@ -218,7 +222,17 @@ public static class Host
         g.transform.parentRef?.children.Remove(g.transform);
         objects.Remove(g);
         foreach (Component part in g.components)
+        {
             part.destroyed = true;
+            Farewell(part);
+        }
+    }
+
+    // As in Unity, OnDestroy reaches only components that were woken.
+    private static void Farewell(Component c)
+    {
+        if (c.awoken)
+            Call(c, "OnDestroy", 0, null);
     }
 
     internal static void Send(GameObject g, string name, bool hasValue, object value)
