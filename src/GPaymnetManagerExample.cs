@@ -17,9 +17,6 @@ public class GPaymnetManagerExample : MonoBehaviour {
 	private static GPaymnetManagerExample instance;
 	
 	private static bool _isInited = false;
-
-	private static Dictionary<string, int> fw;
-	private static Dictionary<string, int> fx;
 	
 	void Awake() {
 		instance = this;

@@ -17,8 +17,6 @@ public enum GAME_TYPE
 /// </summary>
 public static class LevelsManager
 {
-    private static Dictionary<string,int> de; 
-    
     /// <summary>
     /// Each per-type count array is indexed by level, so every array needs LEVELS_COUNT entries.
     /// </summary>
