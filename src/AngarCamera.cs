@@ -86,7 +86,7 @@ public class AngarCamera : MonoBehaviour {
     /// Shifts the camera sideways by speed. At distance 3.12 and scaled speed 6 the raw value is
     /// about 6*0.9/5.15, roughly 1.05, clamped to the range -2 to 0.5.
     /// </summary>
-    void updatexOffset(float _cameraDistance,float _currentTargetSpeed, float _currentTargetSpeedSign){
+    void updateXOffset(float _cameraDistance,float _currentTargetSpeed, float _currentTargetSpeedSign){
 
         float tXOffset = 0f;
         float minXOffset = -2f;
@@ -154,7 +154,7 @@ public class AngarCamera : MonoBehaviour {
 
                 transform.position = targetToFollow + new Vector3(0f, 0f, distance);
 
-                updatexOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
+                updateXOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
 
                 break;
             case (int)CAMERA_MODE.CLOSER:
@@ -162,7 +162,7 @@ public class AngarCamera : MonoBehaviour {
 
                 transform.position = targetToFollow + new Vector3(0f, 0f, distance);
 
-                updatexOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
+                updateXOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
 
                 break;
             case (int)CAMERA_MODE.TOP_LEFT_FAR:
@@ -170,7 +170,7 @@ public class AngarCamera : MonoBehaviour {
 
                 transform.position = targetToFollow + new Vector3(0f, 0f, distance);
 
-                updatexOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
+                updateXOffset(distance, currentTargetSpeed, currentTargetSpeedSign);
 
                 break;
 		

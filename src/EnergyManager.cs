@@ -16,8 +16,8 @@ public class EnergyManager : MonoBehaviour {
         energy = 100;
         // Both rates are seconds per full bar, and endurance shortens refill and lengthens drain.
         // At skill value 5, refill takes 2.65 s and drain takes 5.3 s.
-        regenerationRate = 5.45f - SkillsManager.getSKillValue(SkillsManager.SKILL_TYPE.ENDURANCE) * 2.8f / 5f;  
-        consumptionRate = 2.5f + SkillsManager.getSKillValue(SkillsManager.SKILL_TYPE.ENDURANCE) * 2.8f / 5f; 
+        regenerationRate = 5.45f - SkillsManager.getSkillValue(SkillsManager.SKILL_TYPE.ENDURANCE) * 2.8f / 5f;  
+        consumptionRate = 2.5f + SkillsManager.getSkillValue(SkillsManager.SKILL_TYPE.ENDURANCE) * 2.8f / 5f; 
         
         timeToRecover = 0;
         UpdateGUI();

@@ -76,14 +76,14 @@ public class GameController : MonoBehaviour
         isChallengeFinished = false;
         EndingAnimPlayed = false;
         
-        initializeChalenges();
+        initializeChallenges();
     }
     
     /// <summary>
     /// Every challenge component is started, then the one for the current game type is started
     /// again. Any change here needs CalledStart to be safe to call twice.
     /// </summary>
-    private void initializeChalenges()
+    private void initializeChallenges()
     {
         GetComponent<CollectBike>().CalledStart();
         GetComponent<Freestyle>().CalledStart();

@@ -54,7 +54,7 @@ public class InputController : MonoBehaviour
         {
             // Keyboard input is used only when isKeyboardControlled is true. Nothing shown here
             // sets it, so touch is the default.
-            UpdateKeyboarbControls();
+            UpdateKeyboardControls();
         }
         else
         {
@@ -62,7 +62,7 @@ public class InputController : MonoBehaviour
         }
     }
     
-    void UpdateKeyboarbControls()
+    void UpdateKeyboardControls()
     {
         // While the pause flag is set, keyboard values are frozen at their last state. Touch input
         // has no such check.

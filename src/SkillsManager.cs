@@ -17,7 +17,7 @@ public static class SkillsManager
     private const float BASE_POWER = 0.27f;
     private const float POWER_PER_LEVEL = 0.03f;
 
-    public static int getSKillValue(SKILL_TYPE _type) { return PPEnc.getSPPI(SKILL_KEY + (int)_type, 0); }
+    public static int getSkillValue(SKILL_TYPE _type) { return PPEnc.getSPPI(SKILL_KEY + (int)_type, 0); }
 
-    public static float getPowerMapping() { return BASE_POWER + getSKillValue(SKILL_TYPE.POWER) * POWER_PER_LEVEL; }
+    public static float getPowerMapping() { return BASE_POWER + getSkillValue(SKILL_TYPE.POWER) * POWER_PER_LEVEL; }
 }

@@ -70,16 +70,16 @@ public static class LevelsManager
 
     public static float getTotalCompletion() 
     {
-        int maxedalsCount = 0;
+        int maxMedalsCount = 0;
         int medalsCount = 0;
         
         for (int i = 0; i < LEVELS_COUNT; i++)
         {
-            maxedalsCount +=  getMaxMedalsCountByLevel(i);
+            maxMedalsCount +=  getMaxMedalsCountByLevel(i);
             medalsCount += getMedalsCountByLevel(i);
         }
         
-        return medalsCount * 100.0f / maxedalsCount;
+        return medalsCount * 100.0f / maxMedalsCount;
     }
     
     private static int getMedalsCountByLevel(int _lev) { return getMedalsCountByLevelAndGame(_lev, GAME_TYPE.COLLECT_BIKE_LETTERS) + getMedalsCountByLevelAndGame(_lev, GAME_TYPE.FREESTYLE_POINTS) 
