@@ -5,7 +5,7 @@ using UnityEngine;
 /// through the vehicle property.
 /// </summary>
 public class V2DInputController : MonoBehaviour {
-	private float h;
+	private float lean;
 
 	private Vehicle2D _vehicle;
 
@@ -15,7 +15,7 @@ public class V2DInputController : MonoBehaviour {
 	private bool isBraking = false;
 
 	public void SetLeanControl(float _lv){
-		h = _lv;
+		lean = _lv;
 	}
 
 	/// <summary>
@@ -68,7 +68,7 @@ public class V2DInputController : MonoBehaviour {
 	}
 
 	void FixedUpdate(){
-		vehicle.SetTilt(h);
+		vehicle.SetTilt(lean);
 	}
 
 	public Vehicle2D vehicle{

@@ -127,20 +127,20 @@ public static class LevelsManager
     /// The key is the prefix followed by the level and game digits, for example "pt" + "2" + "3"
     /// gives "pt23".
     /// </summary>
-    public static string getMedalKey(int _lev, GAME_TYPE _gt, int _gameNb) { string lgm = getMedalPrefix(_gt); return lgm + _lev.ToString() + _gameNb.ToString(); }
+    public static string getMedalKey(int _lev, GAME_TYPE _gt, int _gameNb) { return getMedalPrefix(_gt) + _lev.ToString() + _gameNb.ToString(); }
                                                                          
     private static string getMedalPrefix(GAME_TYPE _gt) 
     {
-        string lgm = string.Empty;
+        string prefix = string.Empty;
         switch(_gt)
         {
-            case GAME_TYPE.RACE: lgm = "r"; break;
-            case GAME_TYPE.FREESTYLE_POINTS: lgm = "fp"; break;
-            case GAME_TYPE.FREESTYLE_TRICKS: lgm = "ft"; break;
-            case GAME_TYPE.PUMP_AND_TRACK: lgm = "pt"; break;
-            case GAME_TYPE.COLLECT_BIKE_LETTERS: lgm = "c"; break;
+            case GAME_TYPE.RACE: prefix = "r"; break;
+            case GAME_TYPE.FREESTYLE_POINTS: prefix = "fp"; break;
+            case GAME_TYPE.FREESTYLE_TRICKS: prefix = "ft"; break;
+            case GAME_TYPE.PUMP_AND_TRACK: prefix = "pt"; break;
+            case GAME_TYPE.COLLECT_BIKE_LETTERS: prefix = "c"; break;
         }
-        return lgm;
+        return prefix;
     }    
     
     /// <summary>

@@ -15,14 +15,14 @@ public class gd : MonoBehaviour {
 	
 	public void OnControlShown ()
 	{
-		int gd = CritV.ggmdb();
-		if (gd == -1) {
-			gd = 0;
+		int balance = CritV.ggmdb();
+		if (balance == -1) {
+			balance = 0;
 			
 			StartCoroutine(waitForBonus());
 		}
 		
-		GetComponent<dfLabel>().Text = gd.ToString();
+		GetComponent<dfLabel>().Text = balance.ToString();
 	}
 	
 	/// <summary>
@@ -51,9 +51,9 @@ public class gd : MonoBehaviour {
 	/// Leaves the label alone while the balance still reads -1, before the bonus is granted.
 	/// </summary>
 	public void RefreshD () {
-		int gd = CritV.ggmdb();
-		if (gd != -1) {
-			GetComponent<dfLabel>().Text = gd.ToString();
+		int balance = CritV.ggmdb();
+		if (balance != -1) {
+			GetComponent<dfLabel>().Text = balance.ToString();
 		}
 	}
 

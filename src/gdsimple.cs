@@ -12,7 +12,6 @@ public class gdsimple : MonoBehaviour {
 	/// out cash.
 	/// </summary>
 	public void RefreshD () {
-		int gd = CritV.ggmdbz();
-		GetComponent<dfLabel>().Text = gd.ToString();
+		GetComponent<dfLabel>().Text = CritV.ggmdbz().ToString();
 	}
 }
