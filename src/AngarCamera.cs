@@ -48,9 +48,6 @@ public class AngarCamera : MonoBehaviour {
     {
         if (target != null)
         {
-            float tTargetSpeed = 0;
-            if (target != null) tTargetSpeed = target.rigidbody.velocity.magnitude;
-
             switch (cameraMode)
             {
                 case (int)CAMERA_MODE.DEFAULT:

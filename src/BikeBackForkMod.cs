@@ -13,10 +13,10 @@ public class BikeBackForkMod : MonoBehaviour {
 	void Update () {
 		if(backFork != null){
 			backFork.LookAt(suspension.transform);
-			Vector3 newRot = backFork.transform.localRotation.eulerAngles;
+			Vector3 newRot = backFork.localRotation.eulerAngles;
 			newRot.z = 0;
 			newRot.x += BackForkXModifayer;
-			backFork.transform.localRotation = Quaternion.Euler(newRot);
+			backFork.localRotation = Quaternion.Euler(newRot);
 			// Same correction as BikeControl.FixedUpdate, but run per frame here.
 			backFork.Rotate(new Vector3 (0.0f, 0.0f, 1.0f), 180.0f);
 		}

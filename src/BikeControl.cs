@@ -72,10 +72,10 @@ public class BikeControl : Vehicle2D{
 			// The back fork aims at the back suspension, drops roll, adds the X correction, then
 			// flips 180 degrees about Z to face the model the right way.
 			backFork.LookAt(backSuspension.transform);
-			Vector3 newRot = backFork.transform.localRotation.eulerAngles;
+			Vector3 newRot = backFork.localRotation.eulerAngles;
 			newRot.z = 0;
 			newRot.x += BackForkXModifayer;
-			backFork.transform.localRotation = Quaternion.Euler(newRot);
+			backFork.localRotation = Quaternion.Euler(newRot);
 			backFork.Rotate(new Vector3 (0.0f, 0.0f, 1.0f), 180.0f);
 		}
 	}

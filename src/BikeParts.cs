@@ -13,13 +13,13 @@ public class BikeParts : Vehicle2DParts {
 	/// missing type stays null.
 	/// </summary>
 	void Awake(){
-		Suspension[] sarr = transform.gameObject.GetComponentsInChildren<Suspension>();
+		Suspension[] sarr = GetComponentsInChildren<Suspension>();
 		foreach(Suspension s in sarr){
 			if(s.type == SuspensionType.FORWARD) _forwardSuspension = s;
 			if(s.type == SuspensionType.BACK) _backSuspension = s;	
 		}
 		
-		Wheel[] warr = transform.gameObject.GetComponentsInChildren<Wheel>();
+		Wheel[] warr = GetComponentsInChildren<Wheel>();
 		foreach(Wheel w in warr){
 			if(w.type == WheelType.FORWARD) _forwardWheel = w;
 			if(w.type == WheelType.BACK)  _backWheel = w;

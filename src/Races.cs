@@ -160,8 +160,7 @@ public class Races : MonoBehaviour {
 		// This writes the shared gameNb, because getRaceConfigIndex only reads it from
 		// LevelsManager.
 		LevelsManager.gameNb = _gameNb;
-		int foundNb = getRaceConfigIndex();
-		_gameNb = foundNb;
+		_gameNb = getRaceConfigIndex();
 		
 		string[] rtn = new string[3];
 		
@@ -177,8 +176,7 @@ public class Races : MonoBehaviour {
 
 	public string GetTitle (int _gameNb) {
 		LevelsManager.gameNb = _gameNb;
-		int foundNb = getRaceConfigIndex();
-		_gameNb = foundNb;
+		_gameNb = getRaceConfigIndex();
 		return raceConfigs[_gameNb].challengeTitle;
 	}
 
@@ -188,7 +186,7 @@ public class Races : MonoBehaviour {
 	/// hours are dropped.
 	/// </summary>
 	public static string formatTimeForTimer (float _t) {
-		TimeSpan span = System.TimeSpan.FromSeconds(_t);
+		TimeSpan span = TimeSpan.FromSeconds(_t);
 		int decis = (int)Mathf.Round(span.Milliseconds/100f);
 		if (decis == 10) {
 			decis = 0;
@@ -198,7 +196,7 @@ public class Races : MonoBehaviour {
 	}
 	
 	public static string formatTime (int _t) {
-		TimeSpan span = System.TimeSpan.FromSeconds(_t);
+		TimeSpan span = TimeSpan.FromSeconds(_t);
 		return  string.Format("{0}:{1:D2}", span.Minutes, span.Seconds) + "s";
 	}
 	

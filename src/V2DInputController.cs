@@ -23,7 +23,7 @@ public class V2DInputController : MonoBehaviour {
 	/// torque is cut and the energy manager is told nothing is accelerating.
 	/// </summary>
 	public bool Accelerate(float _power, EnergyManager _em){
-		bool isAccelerating = _power > 0 ? true : false;
+		bool isAccelerating = _power > 0;
 		
 		if(!isAccelerating){
 			vehicle.SetTorque(_power);

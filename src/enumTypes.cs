@@ -93,7 +93,7 @@ public static class LevelsManager
     /// <summary>
     /// Up to 3 medals per mini-game. This assumes a stored medal value never exceeds 3.
     /// </summary>
-    private static int getMaxMedalsCountByLevelAndGame(int _lev, GAME_TYPE _gt) { int miniGamesCount = getMiniGamesCountByLevel(_lev, _gt); return miniGamesCount * 3; }
+    private static int getMaxMedalsCountByLevelAndGame(int _lev, GAME_TYPE _gt) { return getMiniGamesCountByLevel(_lev, _gt) * 3; }
                                                                                                                                                            
     private static int getMedalsCountByLevelAndGame(int _lev, GAME_TYPE _gt) 
     {
